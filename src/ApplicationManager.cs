@@ -60,6 +60,8 @@ public class ApplicationManager : Singleton<ApplicationManager>
 		}
 
 		App.GameControl.SetFaceBookData();
+
+		m_StateManager.Change(STATE.MENU);
 	}
 
 	/// <summary>

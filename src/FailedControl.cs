@@ -53,7 +53,7 @@ public class FailedControl : MonoBehaviour
         m_Smoke.SetActive(false);
         m_Background.SetActive(false);
         m_State = STATE.READY;
-        m_Time = 0.0f;
+        m_ScaleTime = 0.0f;
         m_PlayFlag = false;
     }
 

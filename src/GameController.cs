@@ -169,10 +169,10 @@ public class GameController : GameControllerBase
 		{
 			if(this.ClassList.Param[i].Score <= score)
 			{
-				// The numeric suffix of ClassName is parsed and offset by 9 from CLASS_000. For
-				// example, "CLASS_3" selects CLASS_000 + 12. A ClassName without a pure number
+				// The numeric suffix of ClassName is parsed and counted from CLASS_000. For
+				// example, "CLASS_3" selects CLASS_000 + 3. A ClassName without a pure number
 				// after "CLASS_" makes int.Parse throw.
-				return App.UI.GetGameMessage(Message.Game_msg.CLASS_000 + 9 + int.Parse(this.ClassList.Param[i].ClassName.Replace("CLASS_", string.Empty)));
+				return App.UI.GetGameMessage(Message.Game_msg.CLASS_000 + int.Parse(this.ClassList.Param[i].ClassName.Replace("CLASS_", string.Empty)));
 			}
 		}
 		return App.UI.GetGameMessage(Message.Game_msg.CLASS_000);
@@ -515,6 +515,7 @@ public class GameController : GameControllerBase
 	//判定
 	public enum RESULT
 	{
+		NONE = -1,		// 判定なし
 		FAILED = 0,		// 失敗
 		GOOD,			// やや上手					1/2				合体可能	パーツ消せる	
 		GREAT,			// 今回合体判定をこれにしていなかったため現在は無し
@@ -1074,7 +1075,7 @@ public class GameController : GameControllerBase
 	
 	
 	//　ばぐるまで
-	public void UpdateCamera(bool nearFlag)
+	public void UpdateCamera(bool nearFlag = false)
 	{
 		//パーツを合わせた位置からウエーブ状態を知らせる
 		//ロボットパーツ取得

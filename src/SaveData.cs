@@ -1,0 +1,13 @@
+/// <summary>
+/// システムのセーブデータ
+/// </summary>
+public static class SaveData
+{
+	public static class SystemSaveData
+	{
+		/// <summary>
+		/// ランキングに送るポイント
+		/// </summary>
+		public static int CurrentRankingPoint;
+	}
+}

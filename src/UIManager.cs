@@ -1,0 +1,120 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// UI管理: メッセージ、各画面、フェード、SNS共有
+/// </summary>
+public class UIManager : MonoBehaviour
+{
+	public FadeScreen Fade;
+	public MenuScreen Menu;
+	public PauseMenu PauseMenu;
+	public ResultScreen Result;
+	public RankingScreen Ranking;
+
+	private string[] m_GameMessages;
+	private string[] m_CommonMessages;
+
+	void Awake()
+	{
+		string path = "Message/" + Property.language + "/";
+		m_GameMessages = LoadMessages<Message.Game_msg>(path + "Game_msg", (int)Message.Game_msg.MAX_NUM);
+		m_CommonMessages = LoadMessages<Message.Common_msg>(path + "Common_msg", (int)Message.Common_msg.MAX_NUM);
+	}
+
+	// 1行に「KEY<TAB>テキスト」。テキスト中の\nは改行
+	private static string[] LoadMessages<T>(string path, int count) where T : struct
+	{
+		string[] messages = new string[count];
+		foreach (string line in Resources.Load<TextAsset>(path).text.Split('\n'))
+		{
+			string[] pair = line.TrimEnd('\r').Split('\t');
+			T key;
+			if (pair.Length == 2 && Enum.TryParse(pair[0], out key))
+			{
+				messages[Convert.ToInt32(key)] = pair[1].Replace("\\n", "\n");
+			}
+		}
+		return messages;
+	}
+
+	/// <summary>
+	/// ゲーム用メッセージの取得
+	/// </summary>
+	public string GetGameMessage(Message.Game_msg key)
+	{
+		return m_GameMessages[(int)key];
+	}
+
+	/// <summary>
+	/// 共通メッセージの取得
+	/// </summary>
+	public string GetCommonMessage(Message.Common_msg key)
+	{
+		return m_CommonMessages[(int)key];
+	}
+
+	/// <summary>
+	/// リザルト画面の作成
+	/// </summary>
+	public void CreateResult(string score, string className, bool newRecord)
+	{
+		Result.Show(score, className, newRecord);
+	}
+
+	/// <summary>
+	/// リトライ: フェードアウトでステージをリセットし、フェードインで再開
+	/// </summary>
+	public void Retry()
+	{
+		GameController gc = App.GameControl;
+		gc.SendMessage("OnRequestRetryFadeStart");
+		Fade.Play(() => gc.SendMessage("OnCompleteRetryFadeOut"), () => gc.SendMessage("OnCompleteRetryFadeIn"));
+	}
+
+	/// <summary>
+	/// タイトルへ: フェードアウトでゲームを片付けてメニューへ
+	/// </summary>
+	public void ToTitle()
+	{
+		GameController gc = App.GameControl;
+		gc.SendMessage("OnRequestTitleFadeStart");
+		Fade.Play(() =>
+		{
+			gc.SendMessage("OnCompleteTitleFadeOut");
+			App.State.Change(ApplicationManager.STATE.MENU);
+		}, null);
+	}
+
+	/// <summary>
+	/// SNS共有 (sns: Twitter, Line, GooglePlus, Facebook)。resultならリザルト用のメッセージ
+	/// </summary>
+	public void Share(string sns, bool result)
+	{
+		GameController gc = App.GameControl;
+		string hook = "OnRequestCreate" + (result ? "Result" : string.Empty) + sns;
+		switch (sns)
+		{
+		case "Twitter":
+			gc.SendMessage(hook + "Message");
+			Application.OpenURL("https://twitter.com/intent/tweet?text=" + WWW.EscapeURL(gc.TwitterMessage));
+			break;
+		case "Line":
+			gc.SendMessage(hook + "Message");
+			Application.OpenURL("http://line.me/R/msg/text/?" + WWW.EscapeURL(gc.LineMessage));
+			break;
+		case "GooglePlus":
+			gc.SendMessage(hook + "Message");
+			Application.OpenURL("https://plus.google.com/share?text=" + WWW.EscapeURL(gc.GooglePlusMessage));
+			break;
+		case "Facebook":
+			gc.SendMessage(hook + "Info");
+			GameControllerBase.FacebookInfo fb = gc.Facebook;
+			Application.OpenURL("https://www.facebook.com/dialog/feed?link=" + WWW.EscapeURL(fb.LinkURL ?? string.Empty)
+				+ "&name=" + WWW.EscapeURL(fb.LinkName ?? string.Empty)
+				+ "&description=" + WWW.EscapeURL(fb.Description ?? string.Empty)
+				+ "&picture=" + WWW.EscapeURL(fb.PictureURL ?? string.Empty));
+			break;
+		}
+	}
+}
