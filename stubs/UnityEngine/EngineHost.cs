@@ -39,6 +39,7 @@ namespace UnityEngine
 		public static GameObject MakePrefab(GameObject go)
 		{
 			go.m_Asset = true;
+			s_Roots.Remove(go);
 			return go;
 		}
 

@@ -180,7 +180,8 @@ namespace UnityEngine
 		public static float deltaTime, unscaledDeltaTime, time, realtimeSinceStartup;
 		public static float timeScale = 1f;
 		public static int frameCount;
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f; timeScale = 1f; frameCount = 0; }
+		/// <summary>realtimeSinceStartup keeps running, as real time does.</summary>
+		internal static void Reset() { deltaTime = unscaledDeltaTime = time = 0f; timeScale = 1f; frameCount = 0; }
 	}
 
 	/// <summary>Input set by EngineHost; it lasts one frame. No touch screen here: touchCount is 0.</summary>
