@@ -29,7 +29,7 @@ public class RankingScreen : EX2D_GUIController
 			string text = string.Empty;
 			for (int i = 0; i < points.Length; ++i)
 			{
-				text += (i + 1) + ". " + App.GameControl.CreateDispRankingData(points[i]) + "\n";
+				text += (i > 0 ? "\n" : string.Empty) + (i + 1) + ". " + App.GameControl.CreateDispRankingData(points[i]);
 			}
 			ListText.text = text;
 		}

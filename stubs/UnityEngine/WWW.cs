@@ -1,4 +1,5 @@
-// Stand-in for Unity's WWW and WWWForm: a real HTTP request (HttpClient) begun at construction.
+// Stand-in for Unity's WWW and WWWForm: a real HTTP request (HttpClient), made at construction.
+// It is awaited there, since the host's frames run faster than real time: runs repeat.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -11,8 +12,8 @@ namespace UnityEngine
 	/// </summary>
 	public class WWW : CustomYieldInstruction
 	{
-		static readonly HttpClient s_Client = new HttpClient();
-		volatile bool m_IsDone;
+		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		bool m_IsDone;
 		string m_Text = "";
 		string m_Error;
 
@@ -36,7 +37,7 @@ namespace UnityEngine
 				}
 				catch (Exception e) { m_Error = e.Message; }
 				m_IsDone = true;
-			});
+			}).Wait();
 		}
 
 		/// <summary>True once the answer (or a failure) has arrived.</summary>
