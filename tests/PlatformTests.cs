@@ -45,13 +45,15 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void NativeTracksReviewsAndSavesOnQuit()
+	public void NativeTracksPagesOnResumeReviewsAndSavesOnQuit()
 	{
 		TestGame.Start();
 		string file = Path.GetTempFileName();
 		EngineHost.PlayerPrefsPath = file;
 		Native.TrackPageView("/Menu");
 		Assert.Contains(EngineHost.NativeCalls, c => c.EndsWith("trackPageView(/Menu)"));
+		EngineHost.Pause(false);
+		Assert.Contains(EngineHost.NativeCalls, c => c.EndsWith("trackPageView(/G/" + GameController.GameCount + ")"));
 		Native.goReview();
 		Assert.Contains(EngineHost.OpenedURLs, u => u.EndsWith("id=" + Property.BundleIdentifier));
 

@@ -145,7 +145,6 @@ namespace UnityEngine
 		public float time;
 		public float speed = 1f;
 		internal bool m_Playing;
-		public float length { get { return clip.length; } }
 		public float normalizedTime
 		{
 			get { return clip.length > 0f ? time / clip.length : 1f; }
@@ -183,8 +182,6 @@ namespace UnityEngine
 			AnimationState s = this[name];
 			if (s != null) { s.m_Playing = false; s.time = 0f; }
 		}
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.m_Playing; }
-		public bool isPlaying { get { return m_States.Exists(s => s.m_Playing); } }
 
 		internal void Advance(float dt)
 		{

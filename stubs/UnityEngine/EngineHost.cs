@@ -56,11 +56,9 @@ namespace UnityEngine
 		/// <summary>One frame: Start, Update, coroutines, invokes, animation and audio, LateUpdate, OnGUI, destroys.</summary>
 		public static void Step(float dt)
 		{
-			Time.unscaledDeltaTime = dt;
 			Time.realtimeSinceStartup += dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 
 			foreach (MonoBehaviour b in Live())
 			{

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && IsNull(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		/// <summary>Destroyed at the end of the frame, as in Unity.</summary>
 		public static void Destroy(Object obj)
@@ -130,18 +129,6 @@ namespace UnityEngine
 			foreach (Component c in m_Components) { T r = c as T; if (r != null && !c.m_Destroyed) return r; }
 			return null;
 		}
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
-			return null;
-		}
-		public T GetComponentInChildren<T>() where T : class
-		{
-			T r = GetComponent<T>();
-			if (r != null) return r;
-			foreach (Transform child in m_Transform.m_Children) if ((r = child.gameObject.GetComponentInChildren<T>()) != null) return r;
-			return null;
-		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
@@ -155,7 +142,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		/// <summary>Calls the named method on every script of this object.</summary>
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
@@ -205,11 +191,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public T GetComponent<T>() where T : class { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : class { return m_GameObject.GetComponentInChildren<T>(); }
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public Animation animation { get { return m_GameObject.animation; } }
-		public Camera camera { get { return m_GameObject.camera; } }
 		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
 		internal virtual void OnCloned() { }
 	}
@@ -230,9 +213,7 @@ namespace UnityEngine
 			if (co.Advance()) EngineHost.s_Coroutines.Add(co);
 			return co;
 		}
-		public void StopAllCoroutines() { EngineHost.s_Coroutines.RemoveAll(c => c.m_Owner == this); }
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			EngineHost.s_Invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
@@ -269,9 +250,6 @@ namespace UnityEngine
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		/// <summary>Finds a child by name or '/' path, inactive ones included.</summary>
@@ -287,7 +265,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string path) { return FindChild(path); }
 	}
 
 	public class ScriptableObject : Object
@@ -317,29 +294,18 @@ namespace UnityEngine
 				if (!top.MoveNext()) { m_Stack.Pop(); continue; }
 				IEnumerator nested = top.Current as IEnumerator;
 				if (nested != null) { m_Stack.Push(nested); continue; }
-				Coroutine other = top.Current as Coroutine;
-				m_Wait = other != null ? new WaitForCoroutine(other) : top.Current;
+				m_Wait = top.Current;
 				return true;
 			}
 			return false;
-		}
-
-		sealed class WaitForCoroutine : CustomYieldInstruction
-		{
-			readonly Coroutine m_Other;
-			public WaitForCoroutine(Coroutine other) { m_Other = other; }
-			public override bool keepWaiting { get { return EngineHost.s_Coroutines.Contains(m_Other); } }
 		}
 	}
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -12,14 +12,11 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0f) { }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
@@ -28,7 +25,6 @@ namespace UnityEngine
 		public void Normalize() { this = normalized; }
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -157,11 +153,8 @@ namespace UnityEngine
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 	}
 
@@ -177,11 +170,10 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, unscaledDeltaTime, time, realtimeSinceStartup;
+		public static float deltaTime, time, realtimeSinceStartup;
 		public static float timeScale = 1f;
-		public static int frameCount;
 		/// <summary>realtimeSinceStartup keeps running, as real time does.</summary>
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = 0f; timeScale = 1f; frameCount = 0; }
+		internal static void Reset() { deltaTime = time = 0f; timeScale = 1f; }
 	}
 
 	/// <summary>Input set by EngineHost; it lasts one frame. No touch screen here: touchCount is 0.</summary>
@@ -243,13 +235,6 @@ namespace UnityEngine
 			string v; int r;
 			return s_Values.TryGetValue(key, out v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
 		}
-		public static void SetString(string key, string value) { s_Values[key] = value; }
-		public static string GetString(string key, string defaultValue = "")
-		{
-			string v;
-			return s_Values.TryGetValue(key, out v) ? v : defaultValue;
-		}
-		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
 		public static void DeleteAll() { s_Values.Clear(); }
 
 		public static void Save()
