@@ -206,6 +206,7 @@ namespace UnityEngine
 	{
 		internal bool m_Awoken;
 		internal bool m_Started;
+		internal override void OnCloned() { m_Awoken = m_Started = false; }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
