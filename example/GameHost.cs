@@ -53,8 +53,7 @@ public static class GameHost
 	static EX2D_Button FindButton(Transform t, string name)
 	{
 		if (!t.gameObject.activeInHierarchy) return null;
-		EX2D_Button button = t.GetComponent<EX2D_Button>();
-		if (t.name == name && button != null && t.GetComponent<BoxCollider>() != null) return button;
+		if (t.name == name && t.GetComponent<BoxCollider>() != null && t.GetComponent<EX2D_Button>() != null) return t.GetComponent<EX2D_Button>();
 		foreach (Transform child in t)
 		{
 			EX2D_Button found = FindButton(child, name);
@@ -72,7 +71,7 @@ public static class GameHost
 		}
 	}
 
-	/// <summary>The app and game states, the score, and every shown label and button.</summary>
+	/// <summary>The app and game states, the score, and every shown label.</summary>
 	public static string Show()
 	{
 		List<string> lines = new List<string>
@@ -88,7 +87,6 @@ public static class GameHost
 		if (!t.gameObject.activeInHierarchy || t.localScale.x == 0f) return;
 		exSpriteFont label = t.GetComponent<exSpriteFont>();
 		if (label != null && label.text != string.Empty) lines.Add("  " + path + ": " + label.text.Replace("\n", " / "));
-		if (t.GetComponent<EX2D_Button>() != null && t.GetComponent<BoxCollider>() != null) lines.Add("  [" + t.name + "]");
 		foreach (Transform child in t) Collect(child, path + "/" + child.name, lines);
 	}
 

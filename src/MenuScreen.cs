@@ -18,11 +18,8 @@ public class MenuScreen : EX2D_GUIController
 		case "ButtonFortune":
 			App.State.Change(ApplicationManager.STATE.FORTUNETELLING);
 			break;
-		case "ButtonTwitter":
-		case "ButtonLine":
-		case "ButtonGooglePlus":
-		case "ButtonFacebook":
-			App.UI.Share(iButton.name.Substring("Button".Length), false);
+		default:
+			App.UI.Share(iButton.name, false);
 			break;
 		}
 	}

@@ -79,15 +79,7 @@ public class RankingController : MonoBehaviour
 		if (www.error == null)
 		{
 			string[] lines = www.text.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-			points = new int[lines.Length];
-			for (int i = 0; i < lines.Length; ++i)
-			{
-				if (!int.TryParse(lines[i].Trim(), out points[i]))
-				{
-					points = null;
-					break;
-				}
-			}
+			points = Array.ConvertAll(lines, int.Parse);
 		}
 		onLoaded(points);
 	}

@@ -35,11 +35,8 @@ public class ResultScreen : EX2D_GUIController
 			Close("None");
 			App.UI.ToTitle();
 			break;
-		case "ButtonTwitter":
-		case "ButtonLine":
-		case "ButtonGooglePlus":
-		case "ButtonFacebook":
-			App.UI.Share(iButton.name.Substring("Button".Length), true);
+		default:
+			App.UI.Share(iButton.name, true);
 			break;
 		}
 	}

@@ -122,12 +122,10 @@ public class SoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// BGM再生 (同じ系統で鳴っているものは止める。同じキーならそのまま)
+	/// BGM再生 (同じ系統で鳴っているものは止める)
 	/// </summary>
 	public void PlayBGM(string key, float volume, SOUND_KIND kind)
 	{
-		Channel current = m_BGM[(int)kind];
-		if (current != null && current.Key == key && current.Source.isPlaying) return;
 		StopBGM(string.Empty, 0f, kind);
 		m_BGM[(int)kind] = Play(key, volume, 0f, true);
 	}

@@ -18,21 +18,22 @@ public class UIManager : MonoBehaviour
 	void Awake()
 	{
 		string path = "Message/" + Property.language + "/";
-		m_GameMessages = LoadMessages<Message.Game_msg>(path + "Game_msg", (int)Message.Game_msg.MAX_NUM);
-		m_CommonMessages = LoadMessages<Message.Common_msg>(path + "Common_msg", (int)Message.Common_msg.MAX_NUM);
+		m_GameMessages = LoadMessages(path + "Game_msg", typeof(Message.Game_msg));
+		m_CommonMessages = LoadMessages(path + "Common_msg", typeof(Message.Common_msg));
 	}
 
 	// 1行に「KEY<TAB>テキスト」。テキスト中の\nは改行
-	private static string[] LoadMessages<T>(string path, int count) where T : struct
+	private static string[] LoadMessages(string path, Type keys)
 	{
-		string[] messages = new string[count];
+		string[] names = Enum.GetNames(keys);
+		string[] messages = new string[names.Length];
 		foreach (string line in Resources.Load<TextAsset>(path).text.Split('\n'))
 		{
 			string[] pair = line.TrimEnd('\r').Split('\t');
-			T key;
-			if (pair.Length == 2 && Enum.TryParse(pair[0], out key))
+			int index = Array.IndexOf(names, pair[0]);
+			if (pair.Length == 2 && index >= 0)
 			{
-				messages[Convert.ToInt32(key)] = pair[1].Replace("\\n", "\n");
+				messages[index] = pair[1].Replace("\\n", "\n");
 			}
 		}
 		return messages;
@@ -87,27 +88,27 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// SNS共有 (sns: Twitter, Line, GooglePlus, Facebook)。resultならリザルト用のメッセージ
+	/// SNS共有ボタン (ButtonTwitter, ButtonLine, ButtonGooglePlus, ButtonFacebook)。resultならリザルト用のメッセージ
 	/// </summary>
-	public void Share(string sns, bool result)
+	public void Share(string buttonName, bool result)
 	{
 		GameController gc = App.GameControl;
-		string hook = "OnRequestCreate" + (result ? "Result" : string.Empty) + sns;
-		switch (sns)
+		string hook = "OnRequestCreate" + (result ? "Result" : string.Empty) + buttonName.Replace("Button", string.Empty);
+		switch (buttonName)
 		{
-		case "Twitter":
+		case "ButtonTwitter":
 			gc.SendMessage(hook + "Message");
 			Application.OpenURL("https://twitter.com/intent/tweet?text=" + WWW.EscapeURL(gc.TwitterMessage));
 			break;
-		case "Line":
+		case "ButtonLine":
 			gc.SendMessage(hook + "Message");
 			Application.OpenURL("http://line.me/R/msg/text/?" + WWW.EscapeURL(gc.LineMessage));
 			break;
-		case "GooglePlus":
+		case "ButtonGooglePlus":
 			gc.SendMessage(hook + "Message");
 			Application.OpenURL("https://plus.google.com/share?text=" + WWW.EscapeURL(gc.GooglePlusMessage));
 			break;
-		case "Facebook":
+		case "ButtonFacebook":
 			gc.SendMessage(hook + "Info");
 			GameControllerBase.FacebookInfo fb = gc.Facebook;
 			Application.OpenURL("https://www.facebook.com/dialog/feed?link=" + WWW.EscapeURL(fb.LinkURL ?? string.Empty)

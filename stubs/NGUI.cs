@@ -65,8 +65,6 @@ public class InvEquipment : MonoBehaviour
 	// One place per slot after None.
 	InvGameItem[] items = new InvGameItem[7];
 
-	public InvGameItem[] equippedItems { get { return items; } }
-
 	// Puts the item in its base item's slot and returns the one it replaced, or null. An item
 	// without a base item or with slot None is not worn and is handed back.
 	public InvGameItem Equip(InvGameItem item)
@@ -77,11 +75,6 @@ public class InvEquipment : MonoBehaviour
 		InvGameItem old = items[i];
 		items[i] = item;
 		return old;
-	}
-
-	public InvGameItem GetItem(InvBaseItem.Slot slot)
-	{
-		return slot == InvBaseItem.Slot.None ? null : items[(int)slot - 1];
 	}
 }
 

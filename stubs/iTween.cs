@@ -20,7 +20,7 @@ public class iTween : MonoBehaviour
 	Kind kind;
 	EaseType ease;
 	bool loop, realTime, started, stopped, isColor;
-	float time, delay, elapsed, lastReal;
+	float time, delay, elapsed;
 	Vector3 from, to;
 	Color fromColor, toColor;
 
@@ -66,7 +66,6 @@ public class iTween : MonoBehaviour
 		t.ease = args.Contains("easetype") ? (EaseType)args["easetype"] : EaseType.easeOutExpo;
 		t.loop = args.Contains("looptype") && (LoopType)args["looptype"] == LoopType.loop;
 		t.realTime = args.Contains("ignoretimescale") && (bool)args["ignoretimescale"];
-		t.lastReal = Time.realtimeSinceStartup;
 		running.Add(t);
 	}
 
@@ -85,9 +84,7 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		if (stopped) return;
-		float now = Time.realtimeSinceStartup;
-		elapsed += realTime ? now - lastReal : Time.deltaTime;
-		lastReal = now;
+		elapsed += realTime ? Time.s_FrameTime : Time.deltaTime;
 		if (elapsed < delay) return;
 		if (!started) Capture();
 		float p = time > 0 ? (elapsed - delay) / time : 1;
@@ -169,7 +166,6 @@ public class iTween : MonoBehaviour
 		if (cb is Action) ((Action)cb)();
 		else if (cb is Action<float>) ((Action<float>)cb)((float)value);
 		else if (cb is Action<Color>) ((Action<Color>)cb)((Color)value);
-		else if (cb is Action<Vector3>) ((Action<Vector3>)cb)((Vector3)value);
 		else if (cb is string) target.SendMessage((string)cb, value);
 	}
 }

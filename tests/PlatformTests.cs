@@ -71,20 +71,22 @@ public class PlatformTests
 		EngineHost.Reset();
 		EngineHost.Output = null;
 		InvDatabase db = new GameObject("Database").AddComponent<InvDatabase>();
-		db.items.Add(new InvBaseItem { id = 0, name = "Sword", slot = InvBaseItem.Slot.Weapon });
-		db.items.Add(new InvBaseItem { id = 1, name = "Buckler", slot = InvBaseItem.Slot.Shield });
+		InvBaseItem sword = new InvBaseItem { id = 0, name = "Sword", slot = InvBaseItem.Slot.Weapon };
+		InvBaseItem axe = new InvBaseItem { id = 1, name = "Axe", slot = InvBaseItem.Slot.Weapon };
+		db.items.Add(sword);
+		db.items.Add(axe);
 
 		GameObject hero = new GameObject("Hero");
 		hero.AddComponent<EquipItems>().itemIDs = new[] { 1, 99 };
 		EngineHost.Step(0.1f);
 		InvEquipment equipment = hero.GetComponent<InvEquipment>();
-		Assert.Equal("Buckler", equipment.GetItem(InvBaseItem.Slot.Shield).baseItem.name);
+		Assert.Same(axe, equipment.Equip(new InvGameItem(0, sword)).baseItem);
 		Assert.Null(hero.GetComponent<EquipItems>());
 		Assert.Contains(EngineHost.Logs, l => l.StartsWith("Warning") && l.Contains("99"));
 
 		EquipRandomItem random = new GameObject("Button").AddComponent<EquipRandomItem>();
 		random.equipment = new GameObject("Other").AddComponent<InvEquipment>();
 		random.SendMessage("OnClick");
-		Assert.Single(random.equipment.equippedItems, i => i != null);
+		Assert.NotNull(random.equipment.Equip(new InvGameItem(0, sword)));
 	}
 }

@@ -48,7 +48,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class BoxCollider : Collider
@@ -60,13 +59,12 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
 	public static class Physics
 	{
-		/// <summary>Against the enabled BoxColliders of active objects on a layer in the mask; nearest wins.</summary>
+		/// <summary>Against the BoxColliders of active objects on a layer in the mask; nearest wins.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
 		{
 			hit = new RaycastHit();
@@ -80,7 +78,7 @@ namespace UnityEngine
 			if (!go.activeInHierarchy) return false;
 			bool any = false;
 			BoxCollider box = go.GetComponent<BoxCollider>();
-			if (box != null && box.enabled && (mask & (1 << go.layer)) != 0)
+			if (box != null && (mask & (1 << go.layer)) != 0)
 			{
 				Vector3 c = go.transform.position + box.center, half = Vector3.Scale(box.size, go.transform.localScale) * 0.5f;
 				float near = 0f, far = distance;
@@ -89,7 +87,7 @@ namespace UnityEngine
 					&& Slab(ray.origin.z, ray.direction.z, c.z - half.z, c.z + half.z, ref near, ref far)
 					&& (hit.collider == null || near < hit.distance))
 				{
-					hit.collider = box; hit.distance = near; hit.point = ray.origin + ray.direction * near;
+					hit.collider = box; hit.distance = near;
 					any = true;
 				}
 			}

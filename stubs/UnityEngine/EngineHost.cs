@@ -56,6 +56,7 @@ namespace UnityEngine
 		/// <summary>One frame: Start, Update, coroutines, invokes, animation and audio, LateUpdate, OnGUI, destroys.</summary>
 		public static void Step(float dt)
 		{
+			Time.s_FrameTime = dt;
 			Time.realtimeSinceStartup += dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -67,8 +68,8 @@ namespace UnityEngine
 			Phase("Update");
 			foreach (Coroutine co in s_Coroutines.ToArray())
 			{
-				if (!s_Coroutines.Contains(co) || !co.m_Owner.gameObject.activeInHierarchy) continue;
-				if (!Guard(co.Advance)) s_Coroutines.Remove(co);
+				if (!s_Coroutines.Contains(co)) continue;
+				if (!co.m_Owner.gameObject.activeInHierarchy || !Guard(co.Advance)) s_Coroutines.Remove(co);
 			}
 			foreach (Invocation inv in s_Invokes.ToArray())
 			{

@@ -96,7 +96,6 @@ namespace UnityEngine
 		Transform m_Transform;
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool root)
 		{
@@ -220,7 +219,6 @@ namespace UnityEngine
 			EngineHost.s_Invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
 		}
 		public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public void CancelInvoke() { EngineHost.s_Invokes.RemoveAll(i => i.owner == this); }
 	}
 
 	/// <summary>Position is the parent's position plus localPosition (no parent rotation or scale).</summary>

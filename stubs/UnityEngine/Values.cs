@@ -93,7 +93,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
@@ -133,8 +132,8 @@ namespace UnityEngine
 	}
 
 	public enum SystemLanguage { English, Japanese }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, Return, Space }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum KeyCode { None, Escape }
 
 	public struct Touch
 	{
@@ -172,8 +171,10 @@ namespace UnityEngine
 	{
 		public static float deltaTime, time, realtimeSinceStartup;
 		public static float timeScale = 1f;
+		/// <summary>This frame's unscaled time (for tweens that ignore timeScale).</summary>
+		internal static float s_FrameTime;
 		/// <summary>realtimeSinceStartup keeps running, as real time does.</summary>
-		internal static void Reset() { deltaTime = time = 0f; timeScale = 1f; }
+		internal static void Reset() { deltaTime = time = s_FrameTime = 0f; timeScale = 1f; }
 	}
 
 	/// <summary>Input set by EngineHost; it lasts one frame. No touch screen here: touchCount is 0.</summary>
