@@ -22,6 +22,10 @@ public class ScreenTests
 		GameHost.Back();
 		Assert.Equal(ApplicationManager.STATE.RANKING, App.State.CurrentStateNo);
 		App.UI.Ranking.BackKeyEnabled = true;
+		App.UI.Ranking.Open("Slide");
+		GameHost.Back();
+		Assert.Equal(ApplicationManager.STATE.RANKING, App.State.CurrentStateNo);
+		App.UI.Ranking.OnOpened();
 		GameHost.Back();
 		Assert.Equal(ApplicationManager.STATE.MENU, App.State.CurrentStateNo);
 		GameHost.Back();
