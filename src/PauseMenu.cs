@@ -15,21 +15,14 @@ public class PauseMenu : EX2D_GUIController
 
 	public override void OnButtonPressed(EX2D_Button iButton)
 	{
-		switch (iButton.name)
+		if (iButton.name == "ButtonResume" || iButton.name == "ButtonBack")
 		{
-		case "ButtonResume":
-		case "ButtonBack":
 			Close("None");
 			App.GameControl.SendMessage("OnRequestClosePauseMenu");
-			break;
-		case "ButtonRetry":
-			Close("None");
-			App.UI.Retry();
-			break;
-		case "ButtonTitle":
-			Close("None");
-			App.UI.ToTitle();
-			break;
+		}
+		else
+		{
+			App.UI.LeaveGame(this, iButton.name);
 		}
 	}
 }

@@ -25,19 +25,9 @@ public class ResultScreen : EX2D_GUIController
 
 	public override void OnButtonPressed(EX2D_Button iButton)
 	{
-		switch (iButton.name)
+		if (!App.UI.LeaveGame(this, iButton.name))
 		{
-		case "ButtonRetry":
-			Close("None");
-			App.UI.Retry();
-			break;
-		case "ButtonTitle":
-			Close("None");
-			App.UI.ToTitle();
-			break;
-		default:
 			App.UI.Share(iButton.name, true);
-			break;
 		}
 	}
 }

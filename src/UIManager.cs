@@ -64,27 +64,30 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// リトライ: フェードアウトでステージをリセットし、フェードインで再開
+	/// ButtonRetryならリトライ、ButtonTitleならタイトルへ (画面を閉じてフェード)。どちらでもなければfalse
 	/// </summary>
-	public void Retry()
+	public bool LeaveGame(EX2D_GUIController screen, string buttonName)
 	{
 		GameController gc = App.GameControl;
-		gc.SendMessage("OnRequestRetryFadeStart");
-		Fade.Play(() => gc.SendMessage("OnCompleteRetryFadeOut"), () => gc.SendMessage("OnCompleteRetryFadeIn"));
-	}
-
-	/// <summary>
-	/// タイトルへ: フェードアウトでゲームを片付けてメニューへ
-	/// </summary>
-	public void ToTitle()
-	{
-		GameController gc = App.GameControl;
-		gc.SendMessage("OnRequestTitleFadeStart");
-		Fade.Play(() =>
+		if (buttonName == "ButtonRetry")
 		{
-			gc.SendMessage("OnCompleteTitleFadeOut");
-			App.State.Change(ApplicationManager.STATE.MENU);
-		}, null);
+			screen.Close("None");
+			gc.SendMessage("OnRequestRetryFadeStart");
+			Fade.Play(() => gc.SendMessage("OnCompleteRetryFadeOut"), () => gc.SendMessage("OnCompleteRetryFadeIn"));
+			return true;
+		}
+		if (buttonName == "ButtonTitle")
+		{
+			screen.Close("None");
+			gc.SendMessage("OnRequestTitleFadeStart");
+			Fade.Play(() =>
+			{
+				gc.SendMessage("OnCompleteTitleFadeOut");
+				App.State.Change(ApplicationManager.STATE.MENU);
+			}, null);
+			return true;
+		}
+		return false;
 	}
 
 	/// <summary>

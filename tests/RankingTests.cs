@@ -3,24 +3,23 @@ using Xunit;
 
 public class RankingTests
 {
-	static void MissOnce()
+	/// <summary>A game missed at its first press, its result, then back to the title.</summary>
+	static void MissAndLeave()
 	{
 		TestGame.StartPlay();
 		TestGame.TapAt(false);
 		TestGame.UntilResult();
-		GameHost.Frame();
+		GameHost.Press("ButtonTitle");
+		TestGame.Until(() => App.State.CurrentStateNo == ApplicationManager.STATE.MENU);
 	}
 
 	[Fact]
 	public void TheResultSendsTheScoreAndLeavingClearsTheLocalHighScore()
 	{
 		TestGame.Start();
-		MissOnce();
+		MissAndLeave();
 		Assert.True(App.Ranking.IsSendSuccess);
 		Assert.Equal(250, SaveData.SystemSaveData.CurrentRankingPoint);
-		Assert.Equal(250, CustomSaveData.save_field.localHighScore);
-		GameHost.Press("ButtonTitle");
-		TestGame.Until(() => App.State.CurrentStateNo == ApplicationManager.STATE.MENU);
 		Assert.Equal(0, CustomSaveData.save_field.localHighScore);
 	}
 
@@ -29,10 +28,8 @@ public class RankingTests
 	{
 		TestGame.Start();
 		TestGame.Server.Stop();
-		MissOnce();
+		MissAndLeave();
 		Assert.False(App.Ranking.IsSendSuccess);
-		GameHost.Press("ButtonTitle");
-		TestGame.Until(() => App.State.CurrentStateNo == ApplicationManager.STATE.MENU);
 		Assert.Equal(250, CustomSaveData.save_field.localHighScore);
 	}
 

@@ -115,7 +115,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material m_Material;
-		public Material material { get { return m_Material ?? (m_Material = new Material()); } set { m_Material = value; } }
+		public Material material { get { return m_Material ?? (m_Material = new Material()); } }
 		internal override void OnCloned() { m_Material = null; }
 	}
 
@@ -206,20 +206,20 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pan;
 		public bool loop;
-		public float time;
+		float m_Time;
 		bool m_Playing, m_Paused;
 
 		public bool isPlaying { get { return m_Playing && !m_Paused; } }
-		public void Play() { time = 0f; m_Playing = true; m_Paused = false; }
-		public void Stop() { m_Playing = m_Paused = false; time = 0f; }
+		public void Play() { m_Time = 0f; m_Playing = true; m_Paused = false; }
+		public void Stop() { m_Playing = m_Paused = false; m_Time = 0f; }
 		public void Pause() { m_Paused = m_Playing; }
 		public void UnPause() { m_Paused = false; }
 
 		internal void Advance(float dt)
 		{
 			if (!isPlaying || clip == null) return;
-			time += dt;
-			if (time >= clip.length) { if (loop) time -= clip.length; else Stop(); }
+			m_Time += dt;
+			if (m_Time >= clip.length) { if (loop) m_Time -= clip.length; else Stop(); }
 		}
 	}
 

@@ -1,7 +1,6 @@
 // Stand-in for Unity's Resources, TextAsset and JsonUtility: assets are read from the Resources
 // folder that the game's build copies beside its output.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -51,7 +50,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Fills public and [SerializeField] fields, nested [Serializable] classes, arrays, Vector3 and Color.</summary>
+	/// <summary>Fills public and [SerializeField] fields: numbers, strings, arrays, nested classes and Vector3.</summary>
 	public static class JsonUtility
 	{
 		public static void FromJsonOverwrite(string json, object target)
@@ -75,17 +74,12 @@ namespace UnityEngine
 		static object Read(Type type, JsonElement json, object current)
 		{
 			if (type == typeof(string)) return json.GetString();
-			if (type == typeof(bool)) return json.GetBoolean();
-			if (type.IsEnum) return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString()) : Enum.ToObject(type, json.GetInt32());
 			if (type.IsPrimitive) return Convert.ChangeType(json.GetDouble(), type);
-			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+			if (type.IsArray)
 			{
-				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-				IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-				foreach (JsonElement item in json.EnumerateArray()) list.Add(Read(element, item, null));
-				if (!type.IsArray) return list;
-				Array array = Array.CreateInstance(element, list.Count);
-				list.CopyTo(array, 0);
+				Array array = Array.CreateInstance(type.GetElementType(), json.GetArrayLength());
+				int i = 0;
+				foreach (JsonElement item in json.EnumerateArray()) array.SetValue(Read(type.GetElementType(), item, null), i++);
 				return array;
 			}
 			object obj = current ?? Activator.CreateInstance(type, true);
