@@ -95,11 +95,14 @@ public static class GameHost
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#")) return true;
+		float seconds;
 		switch (words[0])
 		{
-		case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
+		case "wait":
+			if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) goto default;
+			Wait(seconds); break;
 		case "tap": Tap(); break;
-		case "press": if (!Press(words[1])) Console.WriteLine("No button " + words[1] + " shows."); break;
+		case "press": if (words.Length < 2) goto default; if (!Press(words[1])) Console.WriteLine("No button " + words[1] + " shows."); break;
 		case "back": Back(); break;
 		case "show": Console.WriteLine(Show()); break;
 		case "quit": EngineHost.Quit(); return false;

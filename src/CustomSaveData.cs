@@ -6,16 +6,31 @@ using UnityEngine;
 public static class CustomSaveData
 {
 	/// <summary>
-	/// 保存する項目
+	/// 保存する項目 (設定するとPlayerPrefsのキーへ書き込む)
 	/// </summary>
 	public class SaveField
 	{
-		public int localHighScore;	// ランキング未送信のハイスコア
-		public int normalHighScore;	// ハイスコア
-		public int totalScore;		// 累計スコア
-		public int resultCount;		// リザルト回数
-		public bool tutorialFlag;	// チュートリアル済み
-		public bool reviewFlag;		// レビュー誘導済み
+		int m_LocalHighScore, m_NormalHighScore, m_TotalScore, m_ResultCount;
+		bool m_TutorialFlag, m_ReviewFlag;
+
+		// ランキング未送信のハイスコア
+		public int localHighScore { get { return m_LocalHighScore; } set { m_LocalHighScore = Write("localHighScore", value); } }
+		// ハイスコア
+		public int normalHighScore { get { return m_NormalHighScore; } set { m_NormalHighScore = Write("normalHighScore", value); } }
+		// 累計スコア
+		public int totalScore { get { return m_TotalScore; } set { m_TotalScore = Write("totalScore", value); } }
+		// リザルト回数
+		public int resultCount { get { return m_ResultCount; } set { m_ResultCount = Write("resultCount", value); } }
+		// チュートリアル済み
+		public bool tutorialFlag { get { return m_TutorialFlag; } set { m_TutorialFlag = Write("tutorialFlag", value ? 1 : 0) == 1; } }
+		// レビュー誘導済み
+		public bool reviewFlag { get { return m_ReviewFlag; } set { m_ReviewFlag = Write("reviewFlag", value ? 1 : 0) == 1; } }
+
+		static int Write(string key, int value)
+		{
+			PlayerPrefs.SetInt(Property.SaveVersion() + key, value);
+			return value;
+		}
 	}
 
 	public static SaveField save_field = new SaveField();
@@ -36,17 +51,10 @@ public static class CustomSaveData
 	}
 
 	/// <summary>
-	/// 保存
+	/// 保存 (各項目は設定時にPlayerPrefsへ書き込み済み)
 	/// </summary>
 	public static void Save()
 	{
-		string prefix = Property.SaveVersion();
-		PlayerPrefs.SetInt(prefix + "localHighScore", save_field.localHighScore);
-		PlayerPrefs.SetInt(prefix + "normalHighScore", save_field.normalHighScore);
-		PlayerPrefs.SetInt(prefix + "totalScore", save_field.totalScore);
-		PlayerPrefs.SetInt(prefix + "resultCount", save_field.resultCount);
-		PlayerPrefs.SetInt(prefix + "tutorialFlag", save_field.tutorialFlag ? 1 : 0);
-		PlayerPrefs.SetInt(prefix + "reviewFlag", save_field.reviewFlag ? 1 : 0);
 		PlayerPrefs.Save();
 	}
 }

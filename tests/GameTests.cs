@@ -51,6 +51,7 @@ public class GameTests
 		Assert.Equal("TUTORIAL_03", TestGame.Play);
 		GameHost.Tap();
 		Assert.True(CustomSaveData.save_field.tutorialFlag);
+		Assert.Equal(1, PlayerPrefs.GetInt(Property.SaveVersion() + "tutorialFlag", 0));
 		Assert.Equal(500, gc.Score);
 	}
 

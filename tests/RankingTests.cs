@@ -21,6 +21,7 @@ public class RankingTests
 		Assert.True(App.Ranking.IsSendSuccess);
 		Assert.Equal(250, SaveData.SystemSaveData.CurrentRankingPoint);
 		Assert.Equal(0, CustomSaveData.save_field.localHighScore);
+		Assert.Equal(0, PlayerPrefs.GetInt(Property.SaveVersion() + "localHighScore", -1));
 	}
 
 	[Fact]
