@@ -186,14 +186,14 @@ public class EX2D_GUIController : MonoBehaviour {
 			// タッチ移動イベント
 			OnTouchMoved();
 
-		} else if( mTouchState == TouchPhase.Ended ) {
+		} else if( mTouchState == TouchPhase.Ended || mTouchState == TouchPhase.Canceled ) {
 
 			// タッチ終了イベント
 			bool isEventPass = OnTouchEnded();
 
 			// A subclass can return false from OnTouchEnded to swallow the release, though the
-			// pressed scale is still reset below.
-			if( isEventPass ) {
+			// pressed scale is still reset below. A cancelled touch presses nothing.
+			if( isEventPass && mTouchState == TouchPhase.Ended ) {
 				Ray myRay = GUICamera.ScreenPointToRay(aInputPosition);
 				RaycastHit myHit;
 				if (Physics.Raycast(myRay, out myHit, 1000.0f, GUILayerMask.value)) { 
@@ -210,7 +210,8 @@ public class EX2D_GUIController : MonoBehaviour {
 				}
 			}
 
-			// Resets any press, including one that began over a button and ended elsewhere.
+			// Resets any press, including one that began over a button and ended elsewhere or was
+			// cancelled.
 			if( mPressedButton ) {
 				mPressedButton.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			}

@@ -133,7 +133,8 @@ public class GameCenterHelper
 			// the list loads, every ID counts as incomplete.
 			if (!IsAchievementComplete(achievementID))
 			{
-				bool success = false;
+				// The report answers later; until it answers, the sent report counts as success.
+				bool success = true;
 				Social.ReportProgress(achievementID, (double)progressCompleted, (bool result) =>
 				                      {
 					if (result)

@@ -783,7 +783,7 @@ public class GameController : GameControllerBase
 					if(appearanceFlag == false)
 					{
 						//　アニメーションを動かす
-						if(robotTrans.animation != null ) part.SetAnimActive(true);
+						if(robotTrans.animation != null && part != null) part.SetAnimActive(true);
 					}
 					
 					//　リセットする
@@ -815,7 +815,7 @@ public class GameController : GameControllerBase
 				if(appearanceFlag == false)
 				{
 					//　アニメーションを動かす
-					if(robotTrans.animation != null ) part.SetAnimActive(true);
+					if(robotTrans.animation != null && part != null) part.SetAnimActive(true);
 				}
 				
 				//　リセット

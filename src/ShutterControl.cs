@@ -38,21 +38,23 @@ public class ShutterControl : MonoBehaviour{
 
 	void Update()
 	{
-		// The callback is cleared after firing so it never runs twice; a new Open or Close
-		// replaces any callback that has not fired yet.
+		// The callback is cleared before firing so it never runs twice and may start another Open
+		// or Close; a new Open or Close replaces any callback that has not fired yet.
 		if(m_State == STATE.OPEN && animation["ShutterOpenAnim"].normalizedTime >= 1.0f) {
 			m_State = STATE.READY;
  			if(m_OnOpenedEvent!=null){
- 				m_OnOpenedEvent();
+ 				Action onOpened = m_OnOpenedEvent;
  				m_OnOpenedEvent=null;
+ 				onOpened();
  			}
 		}
 
 		if(m_State == STATE.CLOSE && animation["ShutterCloseAnim"].normalizedTime >= 1.0f) {
 			m_State = STATE.READY;
  			if(m_OnClosedEvent!=null){
- 				m_OnClosedEvent();
+ 				Action onClosed = m_OnClosedEvent;
  				m_OnClosedEvent=null;
+ 				onClosed();
  			}
 		}
 	}

@@ -33,7 +33,9 @@ public class SuccessControl : MonoBehaviour
 
     public void Clear()
     {
-        // Re-initialises iTween on each layer before the next play.
+        // Re-initialises iTween on each layer, and stops the alpha and looping spin tweens on
+        // this object, before the next play.
+        iTween.Init(gameObject);
         iTween.Init(m_BackGround0);
         iTween.Init(m_BackGround1);
         iTween.Init(m_BackGround2);

@@ -125,7 +125,7 @@ namespace UnityEngine
 	}
 
 	public enum SystemLanguage { English }
-	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode { None, Escape }
 
 	public struct Touch
