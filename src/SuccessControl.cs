@@ -10,10 +10,10 @@ public class SuccessControl : MonoBehaviour
     private GameObject m_BackGround1;
     private GameObject m_BackGround2;
     private GameObject m_BackGround3;
-    private exSprite m_m_BackGroundSprite0;
-    private exSprite m_m_BackGroundSprite1;
-    private exSprite m_m_BackGroundSprite2;
-    private exSprite m_m_BackGroundSprite3;
+    private exSprite m_BackGroundSprite0;
+    private exSprite m_BackGroundSprite1;
+    private exSprite m_BackGroundSprite2;
+    private exSprite m_BackGroundSprite3;
 
     // 初期化処理
     void Awake()
@@ -22,10 +22,10 @@ public class SuccessControl : MonoBehaviour
         m_BackGround1 = transform.FindChild("BackGround1").gameObject;
         m_BackGround2 = transform.FindChild("BackGround2").gameObject;
         m_BackGround3 = transform.FindChild("BackGround3").gameObject;
-        m_m_BackGroundSprite0 = m_BackGround0.GetComponent<exSprite>();
-        m_m_BackGroundSprite1 = m_BackGround1.GetComponent<exSprite>();
-        m_m_BackGroundSprite2 = m_BackGround2.GetComponent<exSprite>();
-        m_m_BackGroundSprite3 = m_BackGround3.GetComponent<exSprite>();
+        m_BackGroundSprite0 = m_BackGround0.GetComponent<exSprite>();
+        m_BackGroundSprite1 = m_BackGround1.GetComponent<exSprite>();
+        m_BackGroundSprite2 = m_BackGround2.GetComponent<exSprite>();
+        m_BackGroundSprite3 = m_BackGround3.GetComponent<exSprite>();
 
         // Clear runs here so the layers start hidden with scale and rotation reset.
         Clear();
@@ -90,12 +90,12 @@ public class SuccessControl : MonoBehaviour
 
     private void SetBackGroundAlpha1 (float alpha)
     {
-        m_m_BackGroundSprite1.color = new Color(1,1,1,alpha);
+        m_BackGroundSprite1.color = new Color(1,1,1,alpha);
     }
 
     private void SetBackGroundAngle1 (float angle)
     {
-        m_m_BackGroundSprite1.transform.rotation = Quaternion.Euler(0, 0, angle);
+        m_BackGroundSprite1.transform.rotation = Quaternion.Euler(0, 0, angle);
     }
 
     private void BackGroundPlay3()
