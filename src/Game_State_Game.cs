@@ -202,11 +202,11 @@ public class Game_State_Game : State<GameController> {
 				break;
 			}
 			case GameState.APPEARANCE: {
-				ExecApperance();
+				ExecAppearance();
 				break;
 			}
 			case GameState.APPEARANCE_WAIT: {
-				ExecApperanceWait();
+				ExecAppearanceWait();
 				break;
 			}
 			case GameState.FLYING: {
@@ -482,10 +482,10 @@ public class Game_State_Game : State<GameController> {
 	private void ExecCombining() {
 	}
 
-	private void ExecApperance() {
+	private void ExecAppearance() {
 	}
 
-	private void ExecApperanceWait() {
+	private void ExecAppearanceWait() {
 
 	}
 

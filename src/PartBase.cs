@@ -29,9 +29,9 @@ public class PartBase : MonoBehaviour
 	private PartsTiming	m_TimingEffect;
 
 	private float 				combineProgress; //ジグソー合体モーション用
-	private float m_ApperanceProgress;
+	private float m_AppearanceProgress;
 
-	private float 				m_ApperanceSec; //出現速度
+	private float 				m_AppearanceSec; //出現速度
 	private float				combineSec; //ジグソー合体速度用
 	private float				explodeSec; //爆散速度用
 
@@ -73,7 +73,7 @@ public class PartBase : MonoBehaviour
 			break;
 		case PartState.APPEARANCE:
 			DeltaAppearance();
-			if(m_ApperanceProgress >= 1f) {
+			if(m_AppearanceProgress >= 1f) {
 				m_State = PartState.APPEARANCE_WAIT;
 			}
 			break;
@@ -122,10 +122,10 @@ public class PartBase : MonoBehaviour
 	/// <param name="goalPos">ゴールポジション</param>
 	public void Init(Vector3 goalPos, bool coreFlag) {
 		combineProgress = 0f;
-		m_ApperanceProgress = 0f;
+		m_AppearanceProgress = 0f;
 
 		combineSec = 0.1f;
-		m_ApperanceSec = 0.5f;
+		m_AppearanceSec = 0.5f;
 		explodeSpeed = 2000.0f;
 
 		combinedPosition = goalPos;
@@ -166,7 +166,7 @@ public class PartBase : MonoBehaviour
 		if(appearanceFlag == false) {
 			ReqRevolving();
 		} else {
-			ReqApperance();
+			ReqAppearance();
 		}
 	}
 
@@ -234,15 +234,15 @@ public class PartBase : MonoBehaviour
 
 	void DeltaAppearance() {
 		// Progress is clamped to 1 so the state change to APPEARANCE_WAIT fires exactly once; with
-		// m_ApperanceSec 0.5 and a 1/60 s frame, each frame adds about 0.033, so the fly-in takes
+		// m_AppearanceSec 0.5 and a 1/60 s frame, each frame adds about 0.033, so the fly-in takes
 		// about 30 frames.
-		if (m_ApperanceProgress + (1 / m_ApperanceSec) * Time.deltaTime > 1) {
-			m_ApperanceProgress = 1.0f;
+		if (m_AppearanceProgress + (1 / m_AppearanceSec) * Time.deltaTime > 1) {
+			m_AppearanceProgress = 1.0f;
 		} else {
-			m_ApperanceProgress += (1 / m_ApperanceSec) * Time.deltaTime;
+			m_AppearanceProgress += (1 / m_AppearanceSec) * Time.deltaTime;
 		}
-		transform.localPosition = Vector3.Lerp(m_OutPosition,m_FirstPosition,m_ApperanceProgress);
-		transform.rotation = Quaternion.Lerp(tappedRotation,Quaternion.identity,m_ApperanceProgress);
+		transform.localPosition = Vector3.Lerp(m_OutPosition,m_FirstPosition,m_AppearanceProgress);
+		transform.rotation = Quaternion.Lerp(tappedRotation,Quaternion.identity,m_AppearanceProgress);
 	}
 
 	/// <summary>
@@ -303,16 +303,16 @@ public class PartBase : MonoBehaviour
 		return false;
 	}
 
-	public bool CheckApperanceWait() {
+	public bool CheckAppearanceWait() {
 		if(m_State == PartState.APPEARANCE_WAIT) {
 			return true;
 		}
 		return false;
 	}
 
-	public void ReqApperance()
+	public void ReqAppearance()
 	{
-		m_ApperanceProgress = 0.0f;
+		m_AppearanceProgress = 0.0f;
 		transform.localPosition = m_OutPosition;
 		// The fly-in rotates from the current rotation to identity.
 		tappedRotation = transform.rotation;
