@@ -253,7 +253,7 @@ public class GameController : GameControllerBase
 	 * 初期化処理
 	 * */
 	//===============================================================
-	private GameObject 		gr;
+	private GameObject 		m_GameRoot;
 	// ゲーム開始時に最初に呼ばれる処理
 	void Awake() 
 	{
@@ -330,7 +330,7 @@ public class GameController : GameControllerBase
 		// These lookups dereference the result directly, so each path must exist or Awake throws
 		// before InitStage runs.
 		GameUIController = GameObject.Find("Game/GameRoot/UI").GetComponent<GameUI>();
-		WaveDengeki = GameObject.Find("Game/GameRoot/UI/WaveDengeki").gameObject;
+		WaveDengeki = GameObject.Find("Game/GameRoot/UI/WaveDengeki");
 		
 		FailedController = GameObject.Find("Game/GameRoot/UI/Failed").GetComponent<FailedControl>();
 		SuccessController = GameObject.Find("Game/GameRoot/UI/Success").GetComponent<SuccessControl>();
@@ -340,9 +340,9 @@ public class GameController : GameControllerBase
 		//ステージデータを作る
 		InitStage();
 
-		gr = GameObject.Find("GameRoot");
+		m_GameRoot = GameObject.Find("GameRoot");
 		// GameRoot stays hidden until StartGame reactivates it.
-		gr.SetActive (false);
+		m_GameRoot.SetActive (false);
 	}
 
 	/// <summary>
@@ -454,7 +454,7 @@ public class GameController : GameControllerBase
 		//	スコアを０クリアする
 		Score = 0;
 		
-		gr.SetActive (true);
+		m_GameRoot.SetActive (true);
 		ShutterObject.ShutterLock ();
 	}
 
@@ -535,7 +535,7 @@ public class GameController : GameControllerBase
 
 		PartBase			part;
 		Transform			robotTrans		= null;
-		Transform			partFlameTrans	= null;
+		Transform			coreTrans		= null;
 		Transform			tempParts		= null;
 
 		string				robotName;
@@ -564,14 +564,14 @@ public class GameController : GameControllerBase
 				continue;
 			}
 
-			partFlameTrans = robotTrans.transform.FindChild(coreName);
-			if(partFlameTrans == null )
+			coreTrans = robotTrans.FindChild(coreName);
+			if(coreTrans == null )
 			{
 				if(!Property.release) Debug.Log("coreName Not Found " + robotName + " " + coreName);
 				continue;
 			}
 
-			part = partFlameTrans.GetComponent<PartBase>();
+			part = coreTrans.GetComponent<PartBase>();
 			
 			if(part == null && !Property.release) Debug.Log("obj " + coreName);
 			
@@ -677,7 +677,7 @@ public class GameController : GameControllerBase
 						// Only the direction of PartsPosition is kept, pushed out to radius 1000.
 						// For example, (300, 400, 0) becomes (600, 800, 0). A zero position
 						// normalises to zero, which leaves that part at the origin.
-						Vector3 work  = StageDataList[stageCnt].Param[waveNum].PartsPosition[partsNum] - Vector3.zero;
+						Vector3 work  = StageDataList[stageCnt].Param[waveNum].PartsPosition[partsNum];
 						Vector3 outWork;
 						work.Normalize();
 						outWork = work * 1000;
@@ -1249,7 +1249,7 @@ public class GameController : GameControllerBase
 	
 	
 	//　パーツのアニメーションタイムを取る
-	public float GetNowPart( )
+	public float GetNowPartAnimTime( )
 	{
 		float 	result			= 0;
 		// Starts at 0, so an empty list or only negative times return 0.

@@ -493,7 +493,7 @@ public class Game_State_Game : State<GameController> {
 	private void ApplyTime() {
         // GameTime is the part's position wrapped into one movement cycle: with MoveLength 4, a
         // value of 9.5 gives 1.5.
-        Owner.GameTime = (Owner.GetNowPart() % Owner.NowStageData.MoveLength);
+        Owner.GameTime = (Owner.GetNowPartAnimTime() % Owner.NowStageData.MoveLength);
 	}
 
 	private void OnGUI() {
