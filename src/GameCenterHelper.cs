@@ -135,7 +135,7 @@ public class GameCenterHelper
 			{
 				// The report answers later; until it answers, the sent report counts as success.
 				bool success = true;
-				Social.ReportProgress(achievementID, (double)progressCompleted, (bool result) =>
+				Social.ReportProgress(achievementID, progressCompleted, (bool result) =>
 				                      {
 					if (result)
 					{
@@ -242,15 +242,15 @@ public class GameCenterHelper
 	/// <summary>
 	/// アチーブメントを取得する
 	/// </summary>
-	/// <param name="achivementID">アチーブメントID</param>
+	/// <param name="achievementID">アチーブメントID</param>
 	/// <returns>ステータス</returns>
-	IAchievement GetAchievement(string achivementID)
+	IAchievement GetAchievement(string achievementID)
 	{
 		if (achievements != null)
 		{
 			foreach (IAchievement achievement in achievements)
 			{
-				if (achievement.id == achivementID)
+				if (achievement.id == achievementID)
 				{
 					return achievement;
 				}

@@ -376,7 +376,7 @@ public class GameControllerBase : MonoBehaviour
 	// 占いURL
 	public string FortuneTellingURL { get{ return m_FortuneTelling_URL; } }
 	// 紹介文URL
-	public string ReccomendApplicationURL { get{ return m_RecommendApplication_URL; } }
+	public string RecommendApplicationURL { get{ return m_RecommendApplication_URL; } }
 	// ハウツーぺージパネル数
 	public int HowToPanelNum { get{ return m_HowToPanelNum; } }
 	// デフォルトBGM_ID

@@ -277,7 +277,7 @@ public class Game_State_Game : State<GameController> {
                 // stage goes through the stage-clear sequence.
                 if (m_WaveNo >= Owner.GetWaveLength(m_StageNo) - 1) {
                     // 最終ステージならリザルトへ移動
-                    if ((m_StageNo >= Owner.GetStageLength() - 1)) {
+                    if (m_StageNo >= Owner.GetStageLength() - 1) {
                         GameController.GameOverFlag = false;
                         Owner.ChangeState(GameController.STATE.RESULT);
                     }
@@ -501,7 +501,6 @@ public class Game_State_Game : State<GameController> {
 			return;
 		}
 
-		int classListCount = App.GameControl.ClassList.Param.Length;
 		float scaleX = Screen.width / 960f;
 		float scaleY = Screen.height / 600f;
 
