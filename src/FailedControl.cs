@@ -51,7 +51,6 @@ public class FailedControl : MonoBehaviour
         m_Bomb1.SetActive(false);
         m_Bomb2.SetActive(false);
         m_Smoke.SetActive(false);
-        m_Background.SetActive(false);
         m_State = STATE.READY;
         m_ScaleTime = 0.0f;
         m_PlayFlag = false;

@@ -54,7 +54,7 @@ public class GooglePlayGameService : Singleton<GooglePlayGameService>
 	}
 	
 	// アチーブメント達成
-	public void UnlockAchievement( string achieve_id , float persentage = 100.0f){
+	public void UnlockAchievement( string achieve_id , float percentage = 100.0f){
 		if (!IsSignedIn())
 		{
 			return;
